@@ -18,3 +18,9 @@ public class PC2DAddOrRemoveCameraTargetBehaviour : PlayableBehaviour
         base.OnGraphStart(playable);
     }
 }
+
+public enum PC2DAddOrRemoveCameraTarget
+{
+    Add,
+    Remove
+}

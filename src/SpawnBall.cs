@@ -841,6 +841,7 @@ public class SpawnBall : MonoBehaviour
 		{
 			StartCoroutine (delayPage(0.3f, AdPage, false, true));
 			StartCoroutine (delayStart (1.8f));
+			limitTime = 30f;
 			fow.viewRadius = 30f;
 			timeText.text = fow.viewRadius.ToString ("f2");
 			stopT = false;
