@@ -31,8 +31,7 @@ public static class Program
             try {
                 Run (words);
             } catch (Exception e) {
-                Console.WriteLine ("can't read \"" + line + "\": " + e.Message);
-                Console.WriteLine ("commands: Class.Method [argument], wait SECONDS, touch TAG, track (Add|Remove START TARGET)...");
+                Console.WriteLine ("can't read \"" + line + "\" (" + e.Message + "); see the README");
             }
             Show ();
         }
@@ -77,7 +76,7 @@ public static class Program
         Console.WriteLine (string.Format (CultureInfo.InvariantCulture, "-- {0:0.00} s", Time.unscaledTime));
         Console.WriteLine ("  " + string.Join (" | ", UnityEngine.Object.FindObjectsOfType<Text> ().Where (t => t.enabled).Select (t => t.gameObject.name + " " + t.text)));
         Console.WriteLine ("  shown: " + string.Join (", ", scene.shown.Where (g => g.activeInHierarchy).Select (g => g.name)));
-        Console.WriteLine ("  sound: bgm " + bgm.clip.name + " pitch " + bgm.pitch + " volume " + bgm.volume + (bgm.mute ? " muted" : "")
+        Console.WriteLine ("  sound: bgm pitch " + bgm.pitch + " volume " + bgm.volume + (bgm.mute ? " muted" : "")
             + (spawner.warning.enabled ? ", warning" : "") + ", effects " + (effects.isPlaying ? effects.clip.name : "none") + " pitch " + effects.pitch
             + ", played " + string.Join (" ", new [] { bgm, effects }.Where (a => a.lastOneShot != null).Select (a => a.lastOneShot.name))
             + ", volume " + AudioListener.volume + ", sound button " + scene.sound.soundButtons [0].GetComponent<Image> ().sprite.name);

@@ -6,8 +6,6 @@ public class totalBallCounter : MonoBehaviour
     public static bool totalCounting = false;
     public static float timer = 0f;
 
-    public const float countSpeed = 40f;
-
     Text text;
 
     void Start ()
@@ -21,7 +19,7 @@ public class totalBallCounter : MonoBehaviour
         {
             return;
         }
-        timer = Mathf.MoveTowards(timer, SpawnBall.totalBall, countSpeed * Time.deltaTime);
+        timer = Mathf.MoveTowards(timer, SpawnBall.totalBall, ScoreCounting.countSpeed * Time.deltaTime);
         text.text = timer.ToString("0");
         if (timer == SpawnBall.totalBall)
         {

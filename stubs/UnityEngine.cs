@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine), which can't be had here: objects, components, the transform
-// hierarchy and the engine's small services, with only the members the game's scripts call.
-// No renderer, sound device or physics simulation: audio holds its state, Physics answers OverlapSphere only.
+// Stand-in for the Unity engine (UnityEngine): objects, components, the transform hierarchy and the engine's
+// services that the scripts call. No renderer, sound device or physics simulation: audio holds its state.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -166,7 +165,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", x, y, z); }
     }
 
     public struct Quaternion
@@ -331,10 +329,9 @@ namespace UnityEngine
         public int GetInteger (string name) { return integers.TryGetValue (name, out var value) ? value : 0; }
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
-        public bool enabled = true;
-        public virtual Bounds bounds { get { return new Bounds { center = transform.position }; } }
+        public abstract Bounds bounds { get; }
     }
 
     public class SphereCollider : Collider
@@ -349,7 +346,7 @@ namespace UnityEngine
         {
             return PlayerLoop.objects.Where (o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)
                 .SelectMany (o => o.components.OfType<Collider> ())
-                .Where (c => c.enabled && Reaches (c.bounds, position, radius)).ToArray ();
+                .Where (c => Reaches (c.bounds, position, radius)).ToArray ();
         }
 
         static bool Reaches (Bounds b, Vector3 p, float radius)

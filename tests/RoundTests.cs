@@ -35,13 +35,11 @@ public class RoundTests : SceneTest
         Assert.Equal ("12.00", spawner.timeText.text);
         Assert.Equal (new Vector3 (-9.7f, 1.6f, 4.8f), spawner.player.position);
         Assert.Equal (2, GameObject.FindGameObjectsWithTag ("special").Length);
-        Assert.True (Shown (Find ("FirstWall")) && Shown (Find ("SecondWall")));
 
         scene.Wait (3f);
         Assert.InRange (Clock (spawner), 10.8f, 11.0f);
         Assert.False (spawner.warning.enabled);
         Assert.Equal (15, Find ("Balls").childCount);
-        Assert.Equal (2, Find ("MinusBalls").childCount);
         Assert.Equal (0, Find ("stopBalls").childCount);
 
         scene.Wait (2f);

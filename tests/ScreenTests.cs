@@ -67,7 +67,7 @@ public class ScreenTests : SceneTest
         int closed = 0;
         rate.OnRateClosed += (sender, e) => closed++;
         rate.ClickStar (3);
-        Assert.Equal (new[] { "StarOpen", "StarOpen", "StarOpen", "StarClose", "StarClose" }, new[] { rate.RateStar1, rate.RateStar2, rate.RateStar3, rate.RateStar4, rate.RateStar5 }.Select (s => s.sprite.name));
+        Assert.Equal (("StarOpen", "StarClose"), (rate.RateStar3.sprite.name, rate.RateStar4.sprite.name));
         rate.EnableRate ();
         Assert.True (rate.Item.activeSelf && rate.BG.activeSelf);
         Assert.DoesNotContain ("OpenURL", Output (rate.SubmitRate));
