@@ -48,6 +48,8 @@ public static class Program
                 Console.WriteLine ("no ball tagged " + words [1] + " on the field");
             break;
         case "track":
+            if (words.Length < 4 || (words.Length - 1) % 3 != 0)
+                throw new FormatException ("a track takes clips of three words: Add or Remove, a start time, a target");
             track = scene.Track (Enumerable.Range (0, (words.Length - 1) / 3).Select (k => (
                 Enum.Parse<PC2DAddOrRemoveCameraTarget> (words [3 * k + 1]),
                 double.Parse (words [3 * k + 2], CultureInfo.InvariantCulture),

@@ -116,6 +116,7 @@ public class RoundTests : SceneTest
         var file = System.IO.Path.GetTempFileName ();
         new PromoAppContainer { PromoApps = new List<PromoApps> () }.Save (file);
         Launch (new System.Uri (file).AbsoluteUri);
+        scene.Wait (Scene.step);
         scene.promo.EnableADs ();
         Assert.False (scene.promo.Item.activeSelf);
     }
