@@ -59,7 +59,7 @@ public class DestroyBall : MonoBehaviour
                 break;
             case "stop":
                 SpawnBall.stopT = true;
-                SpawnBall.i = 0f;
+                SpawnBall.stopWaitT = 0f;
                 AnimationScript.animIndex = 6;
                 SoundManager.Stop();
                 break;

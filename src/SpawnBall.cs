@@ -54,7 +54,7 @@ public class SpawnBall : MonoBehaviour
 	private float t;
 
 	public static float waitT = 0f;
-	public static float i = 0f;
+	public static float stopWaitT = 0f;
 
 	public Transform effectSign;
 
@@ -215,13 +215,13 @@ public class SpawnBall : MonoBehaviour
 
 		if (fow.viewRadius > 0.05f) {
 			if (stopT) {
-				i += Time.deltaTime;
+				stopWaitT += Time.deltaTime;
 				fow.viewRadius = limitTime - t + timeControl;
 				startTime = Time.time - t;
 				timeText.text = fow.viewRadius.ToString ("f2");
 				bgm.mute = true;
 				effectSign.GetChild (0).gameObject.SetActive (true);
-				if (i >= 4.5f) {
+				if (stopWaitT >= 4.5f) {
 					effectSign.GetChild (0).gameObject.SetActive (false);
 					bgm.mute = false;
 					// speedUp or downSpeed
@@ -241,7 +241,7 @@ public class SpawnBall : MonoBehaviour
 						AnimationScript.animIndex = 0;
 					}
 					stopT = false;
-					i = 0;
+					stopWaitT = 0;
 
 				}
 			} else { // 沒有例外狀況
@@ -330,8 +330,8 @@ public class SpawnBall : MonoBehaviour
 			grayScaleScript.enabled = false;
 			edgeDetectionScript.enabled = false;
 
-			for (int i1 = 0; i1 < 6; i1++) {
-				effectSign.GetChild (i1).gameObject.SetActive (false);
+			for (int i = 0; i < 6; i++) {
+				effectSign.GetChild (i).gameObject.SetActive (false);
 			}
 
 			lowHealth.enabled = false;
@@ -342,7 +342,7 @@ public class SpawnBall : MonoBehaviour
 
 			Destroy (GameObject.FindGameObjectWithTag ("particle"));
 			stopT = false;
-			i = 0;
+			stopWaitT = 0;
 			Controller.moveSpeed = 12f;
 			black = false;
 
@@ -687,7 +687,7 @@ public class SpawnBall : MonoBehaviour
 
 		stopT = false;
 		waitT = 0;
-		i = 0;
+		stopWaitT = 0;
 		effectWaitT = 0;
 		timeControl = 0f;
 		newTimeControl = 0f;
@@ -905,38 +905,38 @@ public class SpawnBall : MonoBehaviour
 	}
 
 
-	float levelOfBall (GameObject obj, float i)
+	float levelOfBall (GameObject obj, float currentLevel)
 	{
 		switch (obj.transform.tag) {
 		case "minus":
-			ballCount = 2f * i;
+			ballCount = 2f * currentLevel;
 			break;
 		case "plus":
-			ballCount = 1f * i;
+			ballCount = 1f * currentLevel;
 			break;
 		case "speedUp":
-			ballCount = 1f * i;
+			ballCount = 1f * currentLevel;
 			break;
 		case "speedDown":
-			ballCount = 2f * i;
+			ballCount = 2f * currentLevel;
 			break;
 		case "stop":
-			ballCount = 1f * (i - 1f);
+			ballCount = 1f * (currentLevel - 1f);
 			break;
 		case "dizzy":
-			ballCount = 2f * (i - 1f);
+			ballCount = 2f * (currentLevel - 1f);
 			break;
 		case "blackwhite":
-			ballCount = 2f * (i - 1f);
+			ballCount = 2f * (currentLevel - 1f);
 			break;
 		case "vortex":
-			ballCount = 2f * (i - 1f);
+			ballCount = 2f * (currentLevel - 1f);
 			break;
 		default:
-			if (i < 10f) {
-				ballCount = 15f * i;
+			if (currentLevel < 10f) {
+				ballCount = 15f * currentLevel;
 			} else {
-				ballCount = 18f * i;
+				ballCount = 18f * currentLevel;
 			}
 			break;
 		}
