@@ -150,7 +150,7 @@ public class SpawnBall : MonoBehaviour
 		highScoreText.text = highScore.ToString();
 		totalBallText.text = PlayerPrefs.GetFloat ("totalBall").ToString();
 		// 檢查是否有球靠近要生球的區域
-		colliders = Physics.OverlapSphere (transform.position, radius, (int)mask);
+		colliders = Physics.OverlapSphere (transform.position, radius, mask);
 		
 
 		// generate holders 生成子母
@@ -974,9 +974,8 @@ public class SpawnBall : MonoBehaviour
 			}
 		}
 
-		GameObject objs = Instantiate (obj, spawnPos, obj.transform.rotation) as GameObject;
-		string compareStr = obj.gameObject.name;
-		switch (compareStr) {
+		GameObject objs = Instantiate (obj, spawnPos, obj.transform.rotation);
+		switch (obj.name) {
 		case "Target":
 			objs.transform.parent = holder;
 			break;
@@ -1008,7 +1007,7 @@ public class SpawnBall : MonoBehaviour
 	}
 	bool notSpawnOverlap (Vector3 spawnPos)
 	{
-		colliders = Physics.OverlapSphere (transform.position, radius, (int)mask);
+		colliders = Physics.OverlapSphere (transform.position, radius, mask);
 		for (int i = 0; i < colliders.Length; i++) {
 			Vector3 centerPoints = colliders [i].bounds.center;
 			float width = colliders [i].bounds.extents.x + 1.2f;
@@ -1028,10 +1027,8 @@ public class SpawnBall : MonoBehaviour
 
 	void specialSpawn ()
 	{
-		int ballPosL = 0;
-		int ballPosS = 0;
-		ballPosL = Random.Range (0, 2);
-		ballPosS = Random.Range (2, 5);
+		int ballPosL = Random.Range (0, 2);
+		int ballPosS = Random.Range (2, 5);
 
 		Instantiate (specialBall, specialSpots.GetChild (ballPosL).position, transform.rotation);
 		Instantiate (specialBall, specialSpots.GetChild (ballPosS).position, transform.rotation);
