@@ -75,7 +75,7 @@ public class SpawnBall : MonoBehaviour
 	public static bool dizzy = false;
 	public static bool black = false;
 	public static bool hyper = false;
-	private float hypeTime = 0f;
+	private float hyperTime = 0f;
 
 	// page
 	public Transform homePage;
@@ -366,10 +366,10 @@ public class SpawnBall : MonoBehaviour
 
 		if (hyper) {
 			effects.GetChild (3).gameObject.SetActive (true);
-			hypeTime += Time.deltaTime;
-			if (hypeTime > 2f) {
+			hyperTime += Time.deltaTime;
+			if (hyperTime > 2f) {
 				effects.GetChild (3).gameObject.SetActive (false);
-				hypeTime = 0;
+				hyperTime = 0;
 				hyper = false;
 			}
 		}
@@ -800,11 +800,11 @@ public class SpawnBall : MonoBehaviour
 		GameAnalytics.NewDesignEvent("Revive");
 		endPage.GetChild (3).GetComponent<Button>().interactable = false;
 		ScoreCounting.counting = false;
-		ShowOptions opitions = new ShowOptions();
-		opitions.resultCallback = HandleShowResult;
+		ShowOptions options = new ShowOptions();
+		options.resultCallback = HandleShowResult;
 		if (Advertisement.IsReady())
 		{
-			Advertisement.Show("rewardedVideo", opitions);
+			Advertisement.Show("rewardedVideo", options);
 		}
 
 		
