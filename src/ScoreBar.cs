@@ -5,13 +5,13 @@ public class ScoreBar : MonoBehaviour
 {
     Vector3 start, end;
     public Text text;
-    Image blood;
+    Image bar;
 	
 	void Start ()
     {
         start = new Vector3(0, 0, 0);
         end = new Vector3(357, 0, 0);
-        blood = GetComponent<Image>();
+        bar = GetComponent<Image>();
 	}
 	
 	
@@ -22,11 +22,11 @@ public class ScoreBar : MonoBehaviour
         
         if (score < 1)
         {
-            blood.fillAmount = Mathf.Lerp(0, 1, score);
+            bar.fillAmount = Mathf.Lerp(0, 1, score);
         }
         else
         {
-            blood.fillAmount = Mathf.Lerp(0, 1, 1);
+            bar.fillAmount = Mathf.Lerp(0, 1, 1);
         }
         
 	}
